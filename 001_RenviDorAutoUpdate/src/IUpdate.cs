@@ -1,0 +1,8 @@
+namespace RenviDor.AutoUpdate
+{
+    public interface IUpdate
+    {
+        string ServerPath { get; set; }
+        void Run();
+    }
+}

@@ -1,0 +1,7 @@
+namespace RenviDor.AutoUpdate
+{
+    public class UpdateConfig
+    {
+        public static string LocalConfigFile = "update.xml";
+    }
+}
