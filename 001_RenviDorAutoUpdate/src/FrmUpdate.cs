@@ -88,7 +88,7 @@ namespace RenviDor.AutoUpdate
             var isExist = File.Exists(path);
             if (!isExist) throw new Exception(string.Format("文件{0}不存在,请重新下载.", file.Name));
 
-            var md5FromLocalFile = EncryptHelper.GetFileMD5Hash(path);
+            var md5FromLocalFile = Utils.GetFileMD5Hash(path);
             isExist = file.MD5 == md5FromLocalFile;
 
             if (!isExist) throw new Exception(string.Format("文件{0}校验失败,请重新下载.", file.Name));
