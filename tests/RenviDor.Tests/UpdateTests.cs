@@ -3,8 +3,6 @@ using System.Collections.Concurrent;
 using System.IO;
 using System.Linq;
 using System.Net;
-using System.Security.Cryptography;
-using System.Text;
 using System.Threading;
 using System.Xml.Serialization;
 using RenviDor.AutoUpdate;
@@ -130,7 +128,7 @@ namespace RenviDor.Tests
             var path = Path.Combine(this.served, "files", name);
             Directory.CreateDirectory(Path.GetDirectoryName(path));
             File.WriteAllText(path, content);
-            return new ProjectFile { Name = name, Version = version, MD5 = Md5(content) };
+            return new ProjectFile { Name = name, Version = version, MD5 = Utils.GetFileMD5Hash(path) };
         }
 
         private void WriteLocal(string name, string content, string version)
@@ -152,14 +150,6 @@ namespace RenviDor.Tests
             using (var stream = File.Create(path))
             {
                 new XmlSerializer(typeof(Project)).Serialize(stream, project);
-            }
-        }
-
-        private static string Md5(string content)
-        {
-            using (var md5 = MD5.Create())
-            {
-                return BitConverter.ToString(md5.ComputeHash(Encoding.UTF8.GetBytes(content))).Replace("-", "");
             }
         }
 
@@ -214,7 +204,7 @@ namespace RenviDor.Tests
                 shell.WaitForExit();
                 id = lines.Where(l => l.EndsWith(" " + name)).Select(l => l.Split(' ')[0]).FirstOrDefault();
                 return id != null;
-            }, "window " + name + "; output: " + string.Join("\n", this.output));
+            }, "window " + name);
             return id;
         }
 
