@@ -30,6 +30,7 @@ namespace RenviDor.AutoUpdate
 
         private void btn_cancel_Click(object sender, EventArgs e)
         {
+            this.bk_run.CancelAsync();
             this.Close();
         }
 
@@ -43,6 +44,11 @@ namespace RenviDor.AutoUpdate
                 p = Convert.ToInt32((double)i / (double)this.Project.Files.Count * 100);
                 this.bk_run.ReportProgress(0, p);
                 this.DownFile(file);
+                if (this.bk_run.CancellationPending)
+                {
+                    e.Cancel = true;
+                    return;
+                }
 
                 this.bk_run.ReportProgress(1, string.Format("[{0}/{1}]正在下载文件:{2}", (i + 1), this.Project.Files.Count, file.Name));
             }
@@ -53,6 +59,11 @@ namespace RenviDor.AutoUpdate
                 p = Convert.ToInt32((double)i / (double)this.Project.Files.Count * 100);
                 this.bk_run.ReportProgress(0, p);
                 this.CheckMd5(file);
+                if (this.bk_run.CancellationPending)
+                {
+                    e.Cancel = true;
+                    return;
+                }
                 this.bk_run.ReportProgress(1, string.Format("[{0}/{1}]正在校验文件:{2}", (i + 1), this.Project.Files.Count, file.Name));
             }
 
@@ -97,30 +108,34 @@ namespace RenviDor.AutoUpdate
 
         private void DownFile(ProjectFile file)
         {
-            WebClient client = new WebClient();
-            var remoteFile = ServerPath + "/files/" + file.Name;
-            var localPath = GetPathInside(Application.StartupPath + "\\update_tmp\\", file.Name);
-
-            var fileDirectory = System.IO.Path.GetDirectoryName(localPath);
-            var isExist = Directory.Exists(fileDirectory);
-            if (!isExist) Directory.CreateDirectory(fileDirectory);
-
-            client.Encoding = Encoding.UTF8;
-            client.DownloadFileAsync(new Uri(remoteFile), localPath);
-            client.DownloadProgressChanged += new DownloadProgressChangedEventHandler(client_DownloadProgressChanged);
-            while (client.IsBusy)
+            using (WebClient client = new WebClient())
             {
-                Thread.Sleep(100);
-            }
+                var remoteFile = ServerPath + "/files/" + file.Name;
+                var localPath = GetPathInside(Application.StartupPath + "\\update_tmp\\", file.Name);
 
+                var fileDirectory = System.IO.Path.GetDirectoryName(localPath);
+                var isExist = Directory.Exists(fileDirectory);
+                if (!isExist) Directory.CreateDirectory(fileDirectory);
+
+                client.Encoding = Encoding.UTF8;
+                client.DownloadFileAsync(new Uri(remoteFile), localPath);
+                client.DownloadProgressChanged += new DownloadProgressChangedEventHandler(client_DownloadProgressChanged);
+                while (client.IsBusy)
+                {
+                    if (this.bk_run.CancellationPending) client.CancelAsync();
+                    Thread.Sleep(100);
+                }
+            }
         }
 
         private void UpdateConfig()
         {
-            WebClient client = new WebClient();
-            var remoteFile = ServerPath + "/update.xml";
-            var localPath = Application.StartupPath + "\\update.xml";
-            client.DownloadFile(remoteFile, localPath);
+            using (WebClient client = new WebClient())
+            {
+                var remoteFile = ServerPath + "/update.xml";
+                var localPath = Application.StartupPath + "\\update.xml";
+                client.DownloadFile(remoteFile, localPath);
+            }
         }
 
         private void MoveFiles(ProjectFile file)
@@ -136,7 +151,8 @@ namespace RenviDor.AutoUpdate
 
             if (File.Exists(newPath) && File.Exists(tmpPath))
             {
-                File.Move(newPath, oldPath);
+                if (File.Exists(oldPath)) File.Delete(newPath);
+                else File.Move(newPath, oldPath);
                 File.SetAttributes(oldPath, FileAttributes.Hidden);
             }
 
@@ -187,7 +203,7 @@ namespace RenviDor.AutoUpdate
                 btn_reUpdate.Visible = true;
                 MessageBox.Show("更新文件出错:\r\n" + e.Error.Message);
             }
-            else
+            else if (!e.Cancelled)
             {
                 System.Diagnostics.Process.Start(Application.ExecutablePath);
                 System.Environment.Exit(0);
@@ -196,6 +212,7 @@ namespace RenviDor.AutoUpdate
 
         private void btn_reUpdate_Click(object sender, EventArgs e)
         {
+            this.btn_reUpdate.Visible = false;
             bk_run.RunWorkerAsync();
         }
     }

@@ -65,10 +65,12 @@ namespace RenviDor.AutoUpdate
             //加载远程服务器的待更新列表
             try
             {
-                WebClient client = new WebClient();
-                client.Encoding = Encoding.UTF8;
-                string xmlStr = client.DownloadString(serverPath);
-                updateList = SerializeHelper.DeserializeFromXmlString<Project>(xmlStr);
+                using (WebClient client = new WebClient())
+                {
+                    client.Encoding = Encoding.UTF8;
+                    string xmlStr = client.DownloadString(serverPath);
+                    updateList = SerializeHelper.DeserializeFromXmlString<Project>(xmlStr);
+                }
             }
             catch (Exception ex)
             {

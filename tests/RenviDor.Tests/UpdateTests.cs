@@ -67,7 +67,8 @@ namespace RenviDor.Tests
         {
             // 没有本地update.xml时所有文件都是新的
             File.WriteAllText(Path.Combine(this.app, "readme.txt"), "old");
-            this.WriteList(false, Served("readme.txt", "new", "2.0"));
+            File.WriteAllText(Path.Combine(this.app, "data"), "in the way");
+            this.WriteList(false, Served("readme.txt", "new", "2.0"), Served("data/sample.txt", "sub", "2.0"));
             File.WriteAllText(Path.Combine(this.served, "files", "readme.txt"), "broken");
             this.StartApp(this.url);
             this.Click("立即更新");
@@ -79,8 +80,15 @@ namespace RenviDor.Tests
             File.WriteAllText(Path.Combine(this.served, "files", "readme.txt"), "new");
             this.Click("OK");
             this.Click("重新更新");
+
+            // 文件data挡住了目录data:复制到一半出错,已有readme.txt.old时再重试
+            Child.WaitUntil(() => File.Exists(Path.Combine(this.app, "readme.txt.old")), "first file replaced");
+            this.Click("OK");
+            File.Delete(Path.Combine(this.app, "data"));
+            this.Click("重新更新");
             this.WaitForRestartToFinish();
             Assert.Equal("new", this.ReadApp("readme.txt"));
+            Assert.Equal("sub", this.ReadApp("data/sample.txt"));
         }
 
         [Fact]
