@@ -5,7 +5,6 @@ using System.Net;
 using System.Text;
 using System.Threading;
 using System.Windows.Forms;
-using Milo.Utility;
 
 namespace RenviDor.AutoUpdate
 {
@@ -41,7 +40,7 @@ namespace RenviDor.AutoUpdate
             for (; i < this.Project.Files.Count; i++)
             {
                 var file = this.Project.Files[i];
-                p = Convert.ToInt32((double)i / (double)this.Project.Files.Count * 100);
+                p = Convert.ToInt32((double)i / this.Project.Files.Count * 100);
                 this.bk_run.ReportProgress(0, p);
                 this.DownFile(file);
                 if (this.bk_run.CancellationPending)
@@ -56,7 +55,7 @@ namespace RenviDor.AutoUpdate
             for (i = 0; i < this.Project.Files.Count; i++)
             {
                 var file = this.Project.Files[i];
-                p = Convert.ToInt32((double)i / (double)this.Project.Files.Count * 100);
+                p = Convert.ToInt32((double)i / this.Project.Files.Count * 100);
                 this.bk_run.ReportProgress(0, p);
                 this.CheckMd5(file);
                 if (this.bk_run.CancellationPending)
@@ -71,7 +70,7 @@ namespace RenviDor.AutoUpdate
             for (i = 0; i < this.Project.Files.Count; i++)
             {
                 var file = this.Project.Files[i];
-                p = Convert.ToInt32((double)i / (double)this.Project.Files.Count * 100);
+                p = Convert.ToInt32((double)i / this.Project.Files.Count * 100);
                 this.bk_run.ReportProgress(0, p);
                 this.MoveFiles(file);
 
@@ -96,13 +95,11 @@ namespace RenviDor.AutoUpdate
         private void CheckMd5(ProjectFile file)
         {
             var path = GetPathInside(Application.StartupPath + "\\update_tmp\\", file.Name);
-            var isExist = File.Exists(path);
-            if (!isExist) throw new Exception(string.Format("文件{0}不存在,请重新下载.", file.Name));
+            if (!File.Exists(path)) throw new Exception(string.Format("文件{0}不存在,请重新下载.", file.Name));
 
             var md5FromLocalFile = Utils.GetFileMD5Hash(path);
-            isExist = file.MD5 == md5FromLocalFile;
 
-            if (!isExist) throw new Exception(string.Format("文件{0}校验失败,请重新下载.", file.Name));
+            if (file.MD5 != md5FromLocalFile) throw new Exception(string.Format("文件{0}校验失败,请重新下载.", file.Name));
         }
 
 
@@ -114,8 +111,7 @@ namespace RenviDor.AutoUpdate
                 var localPath = GetPathInside(Application.StartupPath + "\\update_tmp\\", file.Name);
 
                 var fileDirectory = System.IO.Path.GetDirectoryName(localPath);
-                var isExist = Directory.Exists(fileDirectory);
-                if (!isExist) Directory.CreateDirectory(fileDirectory);
+                if (!Directory.Exists(fileDirectory)) Directory.CreateDirectory(fileDirectory);
 
                 client.Encoding = Encoding.UTF8;
                 client.DownloadFileAsync(new Uri(remoteFile), localPath);
@@ -144,8 +140,7 @@ namespace RenviDor.AutoUpdate
             var newPath = GetPathInside(Application.StartupPath + "\\", file.Name);
 
             var newFileDirectory = System.IO.Path.GetDirectoryName(newPath);
-            var isExist = Directory.Exists(newFileDirectory);
-            if (!isExist) Directory.CreateDirectory(newFileDirectory);
+            if (!Directory.Exists(newFileDirectory)) Directory.CreateDirectory(newFileDirectory);
 
             var oldPath = newPath + ".old";
 
