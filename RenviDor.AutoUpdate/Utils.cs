@@ -10,7 +10,6 @@ namespace RenviDor.AutoUpdate
 
         public static string GetFileMD5Hash(string fileName)
         {
-            string ret = "";
             string fileMD5 = "";
             byte[] hashData;
             FileStream file = null;
@@ -24,9 +23,7 @@ namespace RenviDor.AutoUpdate
             fileMD5 = BitConverter.ToString(hashData);
 
             fileMD5 = fileMD5.Replace("-", "");
-            ret = fileMD5;
-
-            return ret;
+            return fileMD5;
         }
 
         #endregion
